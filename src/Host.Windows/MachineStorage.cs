@@ -70,12 +70,12 @@ static class MachineStorage
         catch { return null; }
     }
 
-    public static void SaveIdentity(DeviceIdentity id, bool selfRegistered = false)
+    public static void SaveIdentity(DeviceIdentity id, bool registeredHere = false)
     {
         WriteSecret("identity.bin", JsonSerializer.SerializeToUtf8Bytes(id));
         // Kept as a marker file so it survives restarts.
         var marker = PathFor("identity-self-registered");
-        if (selfRegistered) File.WriteAllText(marker, "");
+        if (registeredHere) File.WriteAllText(marker, "");
         else if (File.Exists(marker)) File.Delete(marker);
     }
 

@@ -19,7 +19,7 @@ internal sealed class AppModel
 
     /// The agent in the service, or the serving half of the app. Either way it is talked
     /// to through the same contract, so the rest of the program does not ask which.
-    public HostControl Host { get; private set; } = null!;
+    public HostControl Host { get; private set; } = Demo.Enabled ? new DemoHost() : ServiceSetup.IsInstalled() ? new AgentClient() : new LocalHost();
 
     /// Raised on the UI thread whenever anything the UI shows has changed.
     public event Action? Changed;

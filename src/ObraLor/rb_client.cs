@@ -7,14 +7,6 @@ using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Threading;
-using RustBuffer = uniffi.rb_client.RustBuffer;
-using RustBufferStream = uniffi.rb_client.RustBufferStream;
-using FfiConverterRustBuffer = uniffi.rb_client.FfiConverterRustBuffer;
-using UniffiException = uniffi.rb_client.UniffiException;
-using UniffiRustCaller = uniffi.rb_client.UniffiRustCaller;
-using UniffiHandleMap = uniffi.rb_client.UniffiHandleMap;
-using ConcurrentHandleMap = uniffi.rb_client.ConcurrentHandleMap;
-using BigEndianStream = uniffi.rb_client.BigEndianStream;
 
 
 

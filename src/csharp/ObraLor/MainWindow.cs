@@ -334,7 +334,7 @@ internal sealed class MainWindow : Window
         if (device is not null)
         {
             ToolTipService.SetToolTip(title, L.T("Haz clic para cambiar el nombre"));
-            button.AddHandler(PointerPressedEvent, new PointerEventHandler((_, e) => onName = ReferenceEquals(e.OriginalSource, title)), true);
+            button.AddHandler(UIElement.PointerPressedEvent, new PointerEventHandler((_, e) => onName = ReferenceEquals(e.OriginalSource, title)), true);
         }
 
         button.Click += (_, _) =>

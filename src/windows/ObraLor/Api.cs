@@ -21,7 +21,7 @@ public sealed class Api
 
     private readonly HttpClient _http;
 
-    public Api(Uri baseUrl, string? token)
+    public Api(Uri baseUrl, string? token = null)
     {
         BaseUrl = baseUrl;
         Token = token;
@@ -265,7 +265,7 @@ public sealed class Api
         if (status == 429) message = "Demasiadas peticiones; espera un momento";
         if (status == 401 && code == "UNAUTHORIZED")
             message = "Tu sesión ha caducado; vuelve a entrar";
-        throw new ApiException(status, code, message);
+        throw new ApiException(status, code, L.Api(code, message));
     }
 
     /// <summary>
@@ -285,11 +285,4 @@ public sealed class Api
         }
         return string.Join(" <- ", parts);
     }
-}
-
-/// <summary>An API failure carrying the server's error code for the UI to translate.</summary>
-public sealed class ApiException(int status, string code, string message) : Exception(message)
-{
-    public int Status { get; } = status;
-    public string Code { get; } = code;
 }
