@@ -302,6 +302,11 @@ static uint32_t disp_w = 1920, disp_h = 1080;
 
 static void *clone_obj(Obj *o) { LOCK(); o->refs++; UNLOCK(); return o; }
 static void unref(Obj *o);
+static void destroy(Obj *o);
+
+/* The bindings clone an object's reference for each call of its methods, and the call consumes
+ * it: given back at once, as the bindings hold their own for as long as the call lasts. */
+static void consume(void *p) { unref(p); }
 
 /* ------------------------------------------------------------ the callback queue */
 
@@ -309,7 +314,7 @@ enum {
     H_REGISTERED, H_INCOMING, H_CONNECTED, H_DISCONNECTED, H_KEYFRAME, H_ERROR, H_INPUT, H_CLIPBOARD,
     H_SELECT, H_SET_RESOLUTION, H_RECEIVED, H_DOWNLOADED, H_AUDIO,
     V_STATUS, V_CONNECTED, V_FRAME, V_CLOSED, V_DISPLAYS, V_CONTROL, V_CLIPBOARD, V_SENDING, V_SENT,
-    V_BROWSE, V_FETCHING, V_FETCHED, V_AUDIO,
+    V_BROWSE, V_FETCHING, V_FETCHED, V_AUDIO, DESTROY,
 };
 
 typedef struct Ev { struct Ev *next; Obj *o; int k; RB a, b, c; uint64_t n0, n1, n2, n3; } Ev;
@@ -317,13 +322,13 @@ typedef struct Ev { struct Ev *next; Obj *o; int k; RB a, b, c; uint64_t n0, n1,
 static Ev *head, *tail;
 static void *worker(void *unused);
 
-/* Queues a callback for o, which the caller fills in before letting G go (G held). */
+/* Queues a callback for o (or, as DESTROY, its end), which the caller fills in before letting G go (G held). */
 static Ev *post(Obj *o, int k) {
     static int running;
     Ev *e = calloc(1, sizeof *e);
     e->o = o;
     e->k = k;
-    o->refs++;
+    if (k != DESTROY) o->refs++;
     if (tail) tail->next = e; else head = e;
     tail = e;
     if (!running) {
@@ -431,8 +436,11 @@ static void *worker(void *unused) {
         Ev *e = head;
         if (!(head = e->next)) tail = NULL;
         UNLOCK();
-        deliver(e);
-        unref(e->o);
+        if (e->k == DESTROY) destroy(e->o);
+        else {
+            deliver(e);
+            unref(e->o);
+        }
         free(e);
     }
     return NULL;
@@ -457,6 +465,7 @@ static void unregister(Host *h) {
 }
 
 void uniffi_rb_client_fn_method_host_start(void *p, RB server, RB device_token, RB secret, RB api_keys, RB issuer, St *st) {
+    consume(p);
     Host *h = p;
     char *token = take(device_token), *rid = token_field(token, "rid");
     R r = { secret.data, secret.len, 0 };
@@ -481,6 +490,7 @@ void uniffi_rb_client_fn_method_host_start(void *p, RB server, RB device_token, 
 }
 
 void uniffi_rb_client_fn_method_host_stop(void *p, St *st) {
+    consume(p);
     Host *h = p;
     LOCK();
     unregister(h);
@@ -489,6 +499,7 @@ void uniffi_rb_client_fn_method_host_stop(void *p, St *st) {
 }
 
 void uniffi_rb_client_fn_method_host_accept(void *p, RB session_id, St *st) {
+    consume(p);
     Host *h = p;
     char *sid = take(session_id), code[8];
     LOCK();
@@ -513,6 +524,7 @@ void uniffi_rb_client_fn_method_host_accept(void *p, RB session_id, St *st) {
 }
 
 void uniffi_rb_client_fn_method_host_reject(void *p, RB session_id, RB reason, St *st) {
+    consume(p);
     Host *h = p;
     char *sid = take(session_id), *why = take(reason);
     LOCK();
@@ -523,6 +535,7 @@ void uniffi_rb_client_fn_method_host_reject(void *p, RB session_id, RB reason, S
 }
 
 void uniffi_rb_client_fn_method_host_disconnect_viewer(void *p, RB reason, St *st) {
+    consume(p);
     char *why = take(reason);
     LOCK();
     unlink_pair(p, why, 0, why);
@@ -531,6 +544,7 @@ void uniffi_rb_client_fn_method_host_disconnect_viewer(void *p, RB reason, St *s
 }
 
 int8_t uniffi_rb_client_fn_method_host_has_viewer(void *p, St *st) {
+    consume(p);
     LOCK();
     int r = seer(p) != NULL;
     UNLOCK();
@@ -538,6 +552,7 @@ int8_t uniffi_rb_client_fn_method_host_has_viewer(void *p, St *st) {
 }
 
 void uniffi_rb_client_fn_method_host_push_audio(void *p, RB samples, uint32_t rate, uint32_t channels, St *st) {
+    consume(p);
     free(samples.data);
     LOCK();
     Viewer *v = seer(p);
@@ -546,6 +561,7 @@ void uniffi_rb_client_fn_method_host_push_audio(void *p, RB samples, uint32_t ra
 }
 
 void uniffi_rb_client_fn_method_host_send_clipboard(void *p, RB text, St *st) {
+    consume(p);
     LOCK();
     pass((Obj *)seer(p), V_CLIPBOARD, text);
     UNLOCK();
@@ -559,9 +575,10 @@ static int send_frame(Host *h, RB frame) {
     UNLOCK();
     return v != NULL;
 }
-int8_t uniffi_rb_client_fn_method_host_send_frame(void *p, RB frame, St *st) { return send_frame(p, frame); }
+int8_t uniffi_rb_client_fn_method_host_send_frame(void *p, RB frame, St *st) { consume(p); return send_frame(p, frame); }
 
 void uniffi_rb_client_fn_method_host_set_control_allowed(void *p, int8_t allowed, St *st) {
+    consume(p);
     Host *h = p;
     LOCK();
     h->control = allowed;
@@ -570,6 +587,7 @@ void uniffi_rb_client_fn_method_host_set_control_allowed(void *p, int8_t allowed
 }
 
 void uniffi_rb_client_fn_method_host_set_displays(void *p, RB displays, uint32_t current, St *st) {
+    consume(p);
     Host *h = p;
     LOCK();
     free(h->displays.p);
@@ -584,6 +602,7 @@ void uniffi_rb_client_fn_method_host_set_displays(void *p, RB displays, uint32_t
 }
 
 void uniffi_rb_client_fn_method_host_set_resolutions(void *p, RB sizes, St *st) {
+    consume(p);
     Host *h = p;
     LOCK();
     free(h->sizes.p);
@@ -606,6 +625,7 @@ void uniffi_rb_client_fn_free_viewer(void *p, St *st) { unref(p); }
 
 /* Reaches the host whose public key is host_key, which is told who comes. */
 void uniffi_rb_client_fn_method_viewer_connect(void *p, RB server, RB session_token, RB host_key, St *st) {
+    consume(p);
     Viewer *v = p;
     char *token = take(session_token), *sid = token_field(token, "sid"), *label = token_field(token, "label"),
          *mode = token_field(token, "mode");
@@ -643,15 +663,17 @@ void uniffi_rb_client_fn_method_viewer_connect(void *p, RB server, RB session_to
 }
 
 void uniffi_rb_client_fn_method_viewer_close(void *p, St *st) {
+    consume(p);
     Viewer *v = p;
     LOCK();
     if (v->host) unlink_pair(v->host, "Sesión cerrada", 0, VIEWER_LEFT);
     UNLOCK();
 }
 
-int8_t uniffi_rb_client_fn_method_viewer_connection_lost(void *p, St *st) { return ((Viewer *)p)->lost; }
+int8_t uniffi_rb_client_fn_method_viewer_connection_lost(void *p, St *st) { consume(p); return ((Viewer *)p)->lost; }
 
 RB uniffi_rb_client_fn_method_viewer_new_session_key(void *p, St *st) {
+    consume(p);
     uint8_t k[32];
     W w = { 0 };
     getrandom(k, sizeof k, 0);
@@ -660,12 +682,13 @@ RB uniffi_rb_client_fn_method_viewer_new_session_key(void *p, St *st) {
 }
 
 void uniffi_rb_client_fn_method_viewer_set_supported_codecs(void *p, RB codecs, St *st) {
+    consume(p);
     Viewer *v = p;
     free(v->codecs.p);
     v->codecs = (W){ codecs.data, codecs.len, codecs.capacity };
 }
 
-void uniffi_rb_client_fn_method_viewer_set_force_relay(void *p, int8_t force, St *st) { ((Viewer *)p)->direct = !force; }
+void uniffi_rb_client_fn_method_viewer_set_force_relay(void *p, int8_t force, St *st) { consume(p); ((Viewer *)p)->direct = !force; }
 
 /* Once accepted, the host's answers to what this viewer may do: asked here, on the worker. */
 static void connected(Viewer *v, Ev *e) {
@@ -686,9 +709,10 @@ static void connected(Viewer *v, Ev *e) {
     unref(&h->o);
 }
 
-int8_t uniffi_rb_client_fn_method_viewer_can_browse(void *p, St *st) { return ((Viewer *)p)->can_browse; }
-int8_t uniffi_rb_client_fn_method_viewer_can_play_audio(void *p, St *st) { return ((Viewer *)p)->can_audio; }
+int8_t uniffi_rb_client_fn_method_viewer_can_browse(void *p, St *st) { consume(p); return ((Viewer *)p)->can_browse; }
+int8_t uniffi_rb_client_fn_method_viewer_can_play_audio(void *p, St *st) { consume(p); return ((Viewer *)p)->can_audio; }
 RB uniffi_rb_client_fn_method_viewer_browse_root_name(void *p, St *st) {
+    consume(p);
     LOCK();
     RB r = rstr(((Viewer *)p)->root_name ? ((Viewer *)p)->root_name : "");
     UNLOCK();
@@ -696,6 +720,7 @@ RB uniffi_rb_client_fn_method_viewer_browse_root_name(void *p, St *st) {
 }
 
 int8_t uniffi_rb_client_fn_method_viewer_can_set_resolution(void *p, St *st) {
+    consume(p);
     LOCK();
     Host *h = peer(p);
     int r = h && ((Viewer *)p)->can_res && h->sizes.n > 4;
@@ -704,6 +729,7 @@ int8_t uniffi_rb_client_fn_method_viewer_can_set_resolution(void *p, St *st) {
 }
 
 RB uniffi_rb_client_fn_method_viewer_remote_resolutions(void *p, St *st) {
+    consume(p);
     W w = { 0 };
     LOCK();
     Host *h = peer(p);
@@ -714,6 +740,7 @@ RB uniffi_rb_client_fn_method_viewer_remote_resolutions(void *p, St *st) {
 }
 
 void uniffi_rb_client_fn_method_viewer_set_resolution(void *p, uint32_t width, uint32_t height, St *st) {
+    consume(p);
     LOCK();
     if (peer(p)) {
         Ev *e = post(&peer(p)->o, H_SET_RESOLUTION);
@@ -724,6 +751,7 @@ void uniffi_rb_client_fn_method_viewer_set_resolution(void *p, uint32_t width, u
 }
 
 void uniffi_rb_client_fn_method_viewer_select_display(void *p, uint32_t id, St *st) {
+    consume(p);
     Host *h;
     LOCK();
     if ((h = peer(p))) {
@@ -739,12 +767,14 @@ void uniffi_rb_client_fn_method_viewer_select_display(void *p, uint32_t id, St *
 }
 
 void uniffi_rb_client_fn_method_viewer_request_keyframe(void *p, St *st) {
+    consume(p);
     LOCK();
     if (peer(p)) post(&peer(p)->o, H_KEYFRAME);
     UNLOCK();
 }
 
 void uniffi_rb_client_fn_method_viewer_send_input(void *p, RB event, St *st) {
+    consume(p);
     LOCK();
     Host *h = peer(p);
     pass(h && h->control ? &h->o : NULL, H_INPUT, event);
@@ -752,12 +782,14 @@ void uniffi_rb_client_fn_method_viewer_send_input(void *p, RB event, St *st) {
 }
 
 void uniffi_rb_client_fn_method_viewer_send_clipboard(void *p, RB text, St *st) {
+    consume(p);
     LOCK();
     pass((Obj *)peer(p), H_CLIPBOARD, text);
     UNLOCK();
 }
 
 void uniffi_rb_client_fn_method_viewer_set_audio(void *p, int8_t on, St *st) {
+    consume(p);
     LOCK();
     post(p, V_AUDIO)->n0 = on;
     UNLOCK();
@@ -778,6 +810,7 @@ static void audio(Viewer *v, int on) {
 }
 
 uint32_t uniffi_rb_client_fn_method_viewer_audio_packets_received(void *p, St *st) {
+    consume(p);
     LOCK();
     uint32_t n = ((Viewer *)p)->packets;
     UNLOCK();
@@ -833,6 +866,7 @@ static const char *list_dir(const char *root, const char *rel, W *w) {
 }
 
 uint32_t uniffi_rb_client_fn_method_viewer_browse(void *p, RB path, St *st) {
+    consume(p);
     LOCK();
     uint32_t req = ++((Viewer *)p)->reqs;
     Ev *e = post(p, V_BROWSE);
@@ -978,7 +1012,10 @@ static void *transfer(void *arg) {
 
 static void start_job(Viewer *v, int fetch, RB paths, char *folder, St *st) {
     Job *j = calloc(1, sizeof *j);
-    *j = (Job){ v, NULL, fetch, 0, take_strs(paths, &j->n), folder };
+    j->v = v;
+    j->fetch = fetch;
+    j->paths = take_strs(paths, &j->n);
+    j->folder = folder;
     LOCK();
     int *busy = fetch ? &v->fetching : &v->sending;
     if (!peer(v)) fail(st, NETWORK, NO_SESSION);
@@ -996,11 +1033,11 @@ static void start_job(Viewer *v, int fetch, RB paths, char *folder, St *st) {
     else if (!pthread_create(&t, NULL, transfer, j)) pthread_detach(t);
 }
 
-void uniffi_rb_client_fn_method_viewer_send_files(void *p, RB paths, St *st) { start_job(p, 0, paths, NULL, st); }
-void uniffi_rb_client_fn_method_viewer_download(void *p, RB paths, RB folder, St *st) { start_job(p, 1, paths, take(folder), st); }
+void uniffi_rb_client_fn_method_viewer_send_files(void *p, RB paths, St *st) { consume(p); start_job(p, 0, paths, NULL, st); }
+void uniffi_rb_client_fn_method_viewer_download(void *p, RB paths, RB folder, St *st) { consume(p); start_job(p, 1, paths, take(folder), st); }
 
-void uniffi_rb_client_fn_method_viewer_cancel_files(void *p, St *st) { LOCK(); ((Viewer *)p)->stop_send = 1; UNLOCK(); }
-void uniffi_rb_client_fn_method_viewer_cancel_download(void *p, St *st) { LOCK(); ((Viewer *)p)->stop_fetch = 1; UNLOCK(); }
+void uniffi_rb_client_fn_method_viewer_cancel_files(void *p, St *st) { consume(p); LOCK(); ((Viewer *)p)->stop_send = 1; UNLOCK(); }
+void uniffi_rb_client_fn_method_viewer_cancel_download(void *p, St *st) { consume(p); LOCK(); ((Viewer *)p)->stop_fetch = 1; UNLOCK(); }
 
 /* ------------------------------------------------------------ ScreenStreamer, VideoRenderer, InputInjector */
 
@@ -1054,23 +1091,20 @@ static void stop_stream(Streamer *s) {
 }
 
 void uniffi_rb_client_fn_method_screenstreamer_start(void *p, void *host, uint32_t display, uint32_t fps, uint32_t bitrate, St *st) {
+    consume(p);
     Streamer *s = p;
     stop_stream(s);
-    s->host = clone_obj(host);
+    s->host = host;  /* the reference the bindings cloned for this call */
     s->fps = fps ? fps : 30;
     s->bitrate = bitrate;
     s->running = s->keyframe = 1;
-    if (pthread_create(&s->thread, NULL, stream, s)) {
-        unref(host);
-        s->host = NULL;
-        fail(st, INVALID_ARGUMENT, "No se puede capturar la pantalla");
-    }
+    pthread_create(&s->thread, NULL, stream, s);
 }
-void uniffi_rb_client_fn_method_screenstreamer_stop(void *p, St *st) { stop_stream(p); }
-void uniffi_rb_client_fn_method_screenstreamer_request_keyframe(void *p, St *st) { ((Streamer *)p)->keyframe = 1; }
-void uniffi_rb_client_fn_method_screenstreamer_set_bitrate(void *p, uint32_t bitrate, St *st) { ((Streamer *)p)->bitrate = bitrate; }
-int8_t uniffi_rb_client_fn_method_screenstreamer_is_hardware(void *p, St *st) { return 0; }
-RB uniffi_rb_client_fn_method_screenstreamer_last_error(void *p, St *st) { return rstr(""); }
+void uniffi_rb_client_fn_method_screenstreamer_stop(void *p, St *st) { consume(p); stop_stream(p); }
+void uniffi_rb_client_fn_method_screenstreamer_request_keyframe(void *p, St *st) { consume(p); ((Streamer *)p)->keyframe = 1; }
+void uniffi_rb_client_fn_method_screenstreamer_set_bitrate(void *p, uint32_t bitrate, St *st) { consume(p); ((Streamer *)p)->bitrate = bitrate; }
+int8_t uniffi_rb_client_fn_method_screenstreamer_is_hardware(void *p, St *st) { consume(p); return 0; }
+RB uniffi_rb_client_fn_method_screenstreamer_last_error(void *p, St *st) { consume(p); return rstr(""); }
 
 typedef struct { Obj o; int showing; uint64_t last; uint32_t width, height; } Renderer;
 
@@ -1082,16 +1116,19 @@ void *uniffi_rb_client_fn_constructor_videorenderer_new(St *st) {
 void *uniffi_rb_client_fn_clone_videorenderer(void *p, St *st) { return clone_obj(p); }
 void uniffi_rb_client_fn_free_videorenderer(void *p, St *st) { unref(p); }
 void uniffi_rb_client_fn_method_videorenderer_attach(void *p, uint64_t panel, uint32_t width, uint32_t height, St *st) {
+    consume(p);
     ((Renderer *)p)->width = width;
     ((Renderer *)p)->height = height;
 }
 void uniffi_rb_client_fn_method_videorenderer_resize(void *p, uint32_t width, uint32_t height, St *st) {
+    consume(p);
     ((Renderer *)p)->width = width;
     ((Renderer *)p)->height = height;
 }
 
 /* A frame can be shown from a keyframe on, while none is missing in between. */
 int8_t uniffi_rb_client_fn_method_videorenderer_render(void *p, RB frame, St *st) {
+    consume(p);
     Renderer *x = p;
     R r = { frame.data, frame.len, 0 };
     uint64_t seq = r_num(&r, 8);
@@ -1113,19 +1150,24 @@ void *uniffi_rb_client_fn_constructor_inputinjector_new(uint32_t display, St *st
 void *uniffi_rb_client_fn_clone_inputinjector(void *p, St *st) { return clone_obj(p); }
 void uniffi_rb_client_fn_free_inputinjector(void *p, St *st) { unref(p); }
 /* There is no desktop here to press keys on. */
-void uniffi_rb_client_fn_method_inputinjector_inject(void *p, RB event, St *st) { free(event.data); }
-void uniffi_rb_client_fn_method_inputinjector_set_display(void *p, uint32_t display, St *st) { ((Injector *)p)->display = display; }
+void uniffi_rb_client_fn_method_inputinjector_inject(void *p, RB event, St *st) { consume(p); free(event.data); }
+void uniffi_rb_client_fn_method_inputinjector_set_display(void *p, uint32_t display, St *st) { consume(p); ((Injector *)p)->display = display; }
 
+/* The last reference gone: the other end is told, and the object ends on the worker. */
 static void unref(Obj *o) {
     LOCK();
-    int last = --o->refs == 0;
-    if (last && o->kind == HOST) {
-        unregister((Host *)o);
-        unlink_pair((Host *)o, LOST, 1, NULL);
+    if (--o->refs == 0) {
+        if (o->kind == HOST) {
+            unregister((Host *)o);
+            unlink_pair((Host *)o, LOST, 1, NULL);
+        }
+        if (o->kind == VIEWER && ((Viewer *)o)->host) unlink_pair(((Viewer *)o)->host, NULL, 0, VIEWER_LEFT);
+        post(o, DESTROY);
     }
-    if (last && o->kind == VIEWER && ((Viewer *)o)->host) unlink_pair(((Viewer *)o)->host, NULL, 0, VIEWER_LEFT);
     UNLOCK();
-    if (!last) return;
+}
+
+static void destroy(Obj *o) {
     if (o->kind == HOST) {
         Host *h = (Host *)o;
         hvt.free(o->cb);
@@ -1162,8 +1204,11 @@ RB uniffi_rb_client_fn_func_identity_public_key(RB secret, St *st) {
     W w = { 0 };
     derive(s, n, pub);
     free(secret.data);
-    if (n != 32) fail(st, INVALID_ARGUMENT, "La clave debe tener 32 bytes");
-    else w_bytes(&w, pub, sizeof pub);
+    if (n != 32) {
+        fail(st, INVALID_ARGUMENT, "La clave debe tener 32 bytes");
+        return (RB){ 0 };
+    }
+    w_bytes(&w, pub, sizeof pub);
     return rb(&w);
 }
 
