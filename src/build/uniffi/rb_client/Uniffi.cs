@@ -350,10 +350,6 @@ class FfiConverterString: FfiConverter<string, RustBuffer> {
         return RustBuffer.FromBytes(Encoding.UTF8.GetBytes(value));
     }
 
-    // TODO(CS)
-    // We aren't sure exactly how many bytes our string will be once it's UTF-8
-    // encoded.  Allocate 3 bytes per unicode codepoint which will always be
-    // enough.
     public override int AllocationSize(string value) {
         const int sizeForLength = 4;
         var sizeForString = Encoding.UTF8.GetByteCount(value);
