@@ -26,6 +26,7 @@ internal static class Program
 
         // One app per user: a second start brings the first one's window back and ends.
         if (!App.FirstInstance()) return 0;
+        Log.UseFile(Path.Combine(Storage.Folder, "app.log"));
         Demo.Enabled = args.Contains("--demo");   // before anything touches AppModel.Shared
 
         WinRT.ComWrappersSupport.InitializeComWrappers();
@@ -79,13 +80,14 @@ internal sealed class App : Application, IXamlMetadataProvider
         _showAgain = ThreadPool.RegisterWaitForSingleObject(_instance!,
             (_, _) => Ui.TryEnqueue(() => Main?.ShowAndFocus()), null, Timeout.Infinite, false);
 
-        if (_smokeTest) Ui.TryEnqueue(SmokeTest.Run);   // it only looks: no autostart, no updates
-        else
+        if (_smokeTest)
         {
-            // The exe's path may have changed with an update.
-            if (model.Settings.StartWithWindows) Autostart.Apply(true);
-            if (!Demo.Enabled) _ = CheckForUpdates();
+            Ui.TryEnqueue(SmokeTest.Run);   // it only looks: no autostart, no updates, no model
+            return;
         }
+        // The exe's path may have changed with an update.
+        if (model.Settings.StartWithWindows) Autostart.Apply(true);
+        if (!Demo.Enabled) _ = CheckForUpdates();
 
         await model.Start(Ui);
     }

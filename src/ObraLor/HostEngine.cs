@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using uniffi.rb_client;
 
 namespace ObraLor;
@@ -222,6 +223,7 @@ internal sealed class HostEngine
         var displays = RbClientMethods.WindowsDisplays();
         _display = displays.Length > 0 ? displays[0].id : 0;
         _host!.SetDisplays(displays, _display);
+        SetSizes(displays);
         _host.SetControlAllowed(_allowControl);
         _injector = new InputInjector(_display);
         StartStreamer();
@@ -282,13 +284,53 @@ internal sealed class HostEngine
         _display = displayId;
         StartStreamer();
         _injector?.SetDisplay(displayId);
+        SetSizes(RbClientMethods.WindowsDisplays());
     }
 
     private void SetResolution(uint width, uint height)
     {
         if (_session is null || RbClientMethods.WindowsSetResolution(_display, width, height) is not { } changed) return;
         _resized.Add(_display);
-        _host?.SetDisplays(RbClientMethods.WindowsDisplays().Select(d => d.id == changed.id ? changed : d).ToArray(), _display);
+        var displays = RbClientMethods.WindowsDisplays().Select(d => d.id == changed.id ? changed : d).ToArray();
+        _host?.SetDisplays(displays, _display);
+        SetSizes(displays);
+    }
+
+    /// <summary>Hands the viewer the sizes the shared display can take: each width × height that
+    /// Windows lists among its modes, once. Where Windows can't be asked, none.</summary>
+    private void SetSizes(DisplayInfo[] displays)
+    {
+        var sizes = new List<Resolution>();
+        try
+        {
+            if (displays.FirstOrDefault(d => d.id == _display) is { } display)
+                for (var i = 0; ; i++)
+                {
+                    var mode = new DEVMODEW { dmSize = (ushort)Marshal.SizeOf<DEVMODEW>() };
+                    if (!EnumDisplaySettingsW(display.name, i, ref mode)) break;
+                    sizes.Add(new Resolution(mode.dmPelsWidth, mode.dmPelsHeight));
+                }
+        }
+        catch (Exception e) { Log.Write("display sizes: " + Api.Describe(e)); }
+        _host?.SetResolutions(sizes.Distinct().ToArray());
+    }
+
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    private static extern bool EnumDisplaySettingsW(string deviceName, int modeNum, ref DEVMODEW mode);
+
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    private struct DEVMODEW
+    {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)] public string dmDeviceName;
+        public ushort dmSpecVersion, dmDriverVersion, dmSize, dmDriverExtra;
+        public uint dmFields;
+        public int dmPositionX, dmPositionY;
+        public uint dmDisplayOrientation, dmDisplayFixedOutput;
+        public short dmColor, dmDuplex, dmYResolution, dmTTOption, dmCollate;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)] public string dmFormName;
+        public ushort dmLogPixels;
+        public uint dmBitsPerPel, dmPelsWidth, dmPelsHeight, dmDisplayFlags, dmDisplayFrequency,
+            dmICMMethod, dmICMIntent, dmMediaType, dmDitherType, dmReserved1, dmReserved2, dmPanningWidth, dmPanningHeight;
     }
 
     private void Input(InputEvent e)

@@ -1,7 +1,8 @@
 namespace ObraLor;
 
 /// <summary>The program's log: timestamped lines appended to one file, once a file is set
-/// (the service, the agent and the installer each log to their own under MachineStorage.Logs).</summary>
+/// (the service, the agent and the installer each log to their own under MachineStorage.Logs, the app
+/// to app.log under Storage.Folder).</summary>
 internal static class Log
 {
     static readonly object Gate = new();

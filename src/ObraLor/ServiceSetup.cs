@@ -139,7 +139,7 @@ static class ServiceSetup
 
             var settings = MachineStorage.Settings();
             if (server is not null) settings.Server = server;
-            settings.OwnerSid = WindowsIdentity.GetCurrent().User?.Value;
+            if (!WindowsIdentity.GetCurrent().IsSystem) settings.OwnerSid = WindowsIdentity.GetCurrent().User?.Value;
             settings.SasPolicySet |= AllowSoftwareSas();
             MachineStorage.Save(settings);
             AdoptAppIdentity(settings.Server);

@@ -8,7 +8,6 @@ using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
 using uniffi.rb_client;
-using Windows.ApplicationModel.DataTransfer;
 using Windows.Storage.Pickers;
 
 namespace ObraLor;
@@ -115,6 +114,8 @@ internal sealed class SessionWindow : Window
         Closed += (_, _) =>
         {
             _fit.Stop();
+            _files.Stop();
+            _download.Stop();
             session.Changed -= Refresh;
             session.FilesChanged -= OnFiles;
             session.DownloadChanged -= OnDownload;
@@ -182,21 +183,12 @@ internal sealed class SessionWindow : Window
         body.Children.Add(_overlay);
         body.Children.Add(transfers);
 
-        // Files dropped anywhere on the window are sent to the other computer.
-        var root = new Grid { AllowDrop = true };
+        var root = new Grid();
         root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
         root.RowDefinitions.Add(new RowDefinition());
         root.Children.Add(bar);
         Grid.SetRow(body, 1);
         root.Children.Add(body);
-        root.DragOver += (_, e) => e.AcceptedOperation = e.DataView.Contains(StandardDataFormats.StorageItems)
-            ? DataPackageOperation.Copy : DataPackageOperation.None;
-        root.Drop += async (_, e) =>
-        {
-            if (!e.DataView.Contains(StandardDataFormats.StorageItems)) return;
-            var items = await e.DataView.GetStorageItemsAsync();
-            SendFiles(items.Select(i => i.Path).ToArray());
-        };
         return root;
     }
 

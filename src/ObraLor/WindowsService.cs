@@ -98,7 +98,6 @@ sealed class WindowsService : ServiceBase
     {
         _stopped.Set();
         _agents?.Join();
-        ServiceSetup.KillAgents(Environment.ProcessId);
         Log.Write("service stopped");
     }
 

@@ -33,7 +33,7 @@ typedef struct { int8_t code; RB error_buf; } St;
 typedef struct { int32_t len; const uint8_t *data; } ForeignBytes;
 
 enum { INVALID_ARGUMENT = 1, NETWORK = 2 };  /* CoreError's variants */
-enum { HEVC = 1, H264 = 2 };                 /* VideoCodec */
+enum { H264 = 2 };                           /* VideoCodec */
 
 #define NO_SESSION "No hay ninguna sesión abierta"
 #define LOST "Se ha perdido la conexión con el otro equipo"
@@ -117,11 +117,6 @@ RB ffi_rb_client_rustbuffer_from_bytes(ForeignBytes b, St *st) {
     return rb(&w);
 }
 void ffi_rb_client_rustbuffer_free(RB b, St *st) { free(b.data); }
-RB ffi_rb_client_rustbuffer_reserve(RB b, uint64_t more, St *st) {
-    b.data = realloc(b.data, b.len + more + 1);
-    b.capacity = b.len + more;
-    return b;
-}
 
 /* ------------------------------------------------------------ keys and tokens */
 
@@ -280,7 +275,6 @@ struct Host {
     char *sid;           /* the session of the viewer that came */
     Viewer *viewer;      /* waiting or connected */
     W displays, sizes;   /* Vec<DisplayInfo>, Vec<Resolution> as the bindings wrote them */
-    uint32_t current;
 };
 
 struct Viewer {
@@ -543,14 +537,6 @@ void uniffi_rb_client_fn_method_host_disconnect_viewer(void *p, RB reason, St *s
     free(why);
 }
 
-int8_t uniffi_rb_client_fn_method_host_has_viewer(void *p, St *st) {
-    consume(p);
-    LOCK();
-    int r = seer(p) != NULL;
-    UNLOCK();
-    return r;
-}
-
 void uniffi_rb_client_fn_method_host_push_audio(void *p, RB samples, uint32_t rate, uint32_t channels, St *st) {
     consume(p);
     free(samples.data);
@@ -575,7 +561,6 @@ static int send_frame(Host *h, RB frame) {
     UNLOCK();
     return v != NULL;
 }
-int8_t uniffi_rb_client_fn_method_host_send_frame(void *p, RB frame, St *st) { consume(p); return send_frame(p, frame); }
 
 void uniffi_rb_client_fn_method_host_set_control_allowed(void *p, int8_t allowed, St *st) {
     consume(p);
@@ -592,7 +577,6 @@ void uniffi_rb_client_fn_method_host_set_displays(void *p, RB displays, uint32_t
     LOCK();
     free(h->displays.p);
     h->displays = (W){ displays.data, displays.len, displays.capacity };
-    h->current = current;
     if (seer(h)) {
         Ev *e = post(&seer(h)->o, V_DISPLAYS);
         e->a = rcopy(&h->displays);
@@ -688,8 +672,6 @@ void uniffi_rb_client_fn_method_viewer_set_supported_codecs(void *p, RB codecs, 
     v->codecs = (W){ codecs.data, codecs.len, codecs.capacity };
 }
 
-void uniffi_rb_client_fn_method_viewer_set_force_relay(void *p, int8_t force, St *st) { consume(p); ((Viewer *)p)->direct = !force; }
-
 /* Once accepted, the host's answers to what this viewer may do: asked here, on the worker. */
 static void connected(Viewer *v, Ev *e) {
     St st = { 0 };
@@ -755,7 +737,6 @@ void uniffi_rb_client_fn_method_viewer_select_display(void *p, uint32_t id, St *
     Host *h;
     LOCK();
     if ((h = peer(p))) {
-        h->current = id;
         post(&h->o, H_SELECT)->n0 = id;
         if (h->displays.n) {
             Ev *e = post(p, V_DISPLAYS);
@@ -1041,11 +1022,13 @@ void uniffi_rb_client_fn_method_viewer_cancel_download(void *p, St *st) { consum
 
 /* ------------------------------------------------------------ ScreenStreamer, VideoRenderer, InputInjector */
 
-typedef struct { Obj o; Host *host; pthread_t thread; atomic_int running, keyframe; uint32_t fps, bitrate; } Streamer;
+/* lock is held across a start and a stop, never by the stream thread itself. */
+typedef struct { Obj o; Host *host; pthread_t thread; pthread_mutex_t lock; atomic_int running, keyframe; uint32_t fps; } Streamer;
 
 void *uniffi_rb_client_fn_constructor_screenstreamer_new(St *st) {
     Streamer *s = calloc(1, sizeof *s);
     s->o = (Obj){ 1, STREAMER, 0 };
+    pthread_mutex_init(&s->lock, NULL);
     return s;
 }
 void *uniffi_rb_client_fn_clone_screenstreamer(void *p, St *st) { return clone_obj(p); }
@@ -1093,20 +1076,25 @@ static void stop_stream(Streamer *s) {
 void uniffi_rb_client_fn_method_screenstreamer_start(void *p, void *host, uint32_t display, uint32_t fps, uint32_t bitrate, St *st) {
     consume(p);
     Streamer *s = p;
+    pthread_mutex_lock(&s->lock);
     stop_stream(s);
     s->host = host;  /* the reference the bindings cloned for this call */
     s->fps = fps ? fps : 30;
-    s->bitrate = bitrate;
     s->running = s->keyframe = 1;
     pthread_create(&s->thread, NULL, stream, s);
+    pthread_mutex_unlock(&s->lock);
 }
-void uniffi_rb_client_fn_method_screenstreamer_stop(void *p, St *st) { consume(p); stop_stream(p); }
+void uniffi_rb_client_fn_method_screenstreamer_stop(void *p, St *st) {
+    consume(p);
+    Streamer *s = p;
+    pthread_mutex_lock(&s->lock);
+    stop_stream(s);
+    pthread_mutex_unlock(&s->lock);
+}
 void uniffi_rb_client_fn_method_screenstreamer_request_keyframe(void *p, St *st) { consume(p); ((Streamer *)p)->keyframe = 1; }
-void uniffi_rb_client_fn_method_screenstreamer_set_bitrate(void *p, uint32_t bitrate, St *st) { consume(p); ((Streamer *)p)->bitrate = bitrate; }
-int8_t uniffi_rb_client_fn_method_screenstreamer_is_hardware(void *p, St *st) { consume(p); return 0; }
-RB uniffi_rb_client_fn_method_screenstreamer_last_error(void *p, St *st) { consume(p); return rstr(""); }
+void uniffi_rb_client_fn_method_screenstreamer_set_bitrate(void *p, uint32_t bitrate, St *st) { consume(p); }
 
-typedef struct { Obj o; int showing; uint64_t last; uint32_t width, height; } Renderer;
+typedef struct { Obj o; int showing; uint64_t last; } Renderer;
 
 void *uniffi_rb_client_fn_constructor_videorenderer_new(St *st) {
     Renderer *r = calloc(1, sizeof *r);
@@ -1115,16 +1103,8 @@ void *uniffi_rb_client_fn_constructor_videorenderer_new(St *st) {
 }
 void *uniffi_rb_client_fn_clone_videorenderer(void *p, St *st) { return clone_obj(p); }
 void uniffi_rb_client_fn_free_videorenderer(void *p, St *st) { unref(p); }
-void uniffi_rb_client_fn_method_videorenderer_attach(void *p, uint64_t panel, uint32_t width, uint32_t height, St *st) {
-    consume(p);
-    ((Renderer *)p)->width = width;
-    ((Renderer *)p)->height = height;
-}
-void uniffi_rb_client_fn_method_videorenderer_resize(void *p, uint32_t width, uint32_t height, St *st) {
-    consume(p);
-    ((Renderer *)p)->width = width;
-    ((Renderer *)p)->height = height;
-}
+void uniffi_rb_client_fn_method_videorenderer_attach(void *p, uint64_t panel, uint32_t width, uint32_t height, St *st) { consume(p); }
+void uniffi_rb_client_fn_method_videorenderer_resize(void *p, uint32_t width, uint32_t height, St *st) { consume(p); }
 
 /* A frame can be shown from a keyframe on, while none is missing in between. */
 int8_t uniffi_rb_client_fn_method_videorenderer_render(void *p, RB frame, St *st) {
@@ -1139,19 +1119,18 @@ int8_t uniffi_rb_client_fn_method_videorenderer_render(void *p, RB frame, St *st
     return x->showing && codec == H264 && width && height;
 }
 
-typedef struct { Obj o; uint32_t display; } Injector;
+typedef struct { Obj o; } Injector;
 
 void *uniffi_rb_client_fn_constructor_inputinjector_new(uint32_t display, St *st) {
     Injector *i = calloc(1, sizeof *i);
     i->o = (Obj){ 1, INJECTOR, 0 };
-    i->display = display;
     return i;
 }
 void *uniffi_rb_client_fn_clone_inputinjector(void *p, St *st) { return clone_obj(p); }
 void uniffi_rb_client_fn_free_inputinjector(void *p, St *st) { unref(p); }
 /* There is no desktop here to press keys on. */
 void uniffi_rb_client_fn_method_inputinjector_inject(void *p, RB event, St *st) { consume(p); free(event.data); }
-void uniffi_rb_client_fn_method_inputinjector_set_display(void *p, uint32_t display, St *st) { consume(p); ((Injector *)p)->display = display; }
+void uniffi_rb_client_fn_method_inputinjector_set_display(void *p, uint32_t display, St *st) { consume(p); }
 
 /* The last reference gone: the other end is told, and the object ends on the worker. */
 static void unref(Obj *o) {
@@ -1178,13 +1157,14 @@ static void destroy(Obj *o) {
         vvt.free(o->cb);
         free(((Viewer *)o)->root_name);
         free(((Viewer *)o)->codecs.p);
-    } else if (o->kind == STREAMER) stop_stream((Streamer *)o);
+    } else if (o->kind == STREAMER) {
+        stop_stream((Streamer *)o);
+        pthread_mutex_destroy(&((Streamer *)o)->lock);
+    }
     free(o);
 }
 
 /* ------------------------------------------------------------ functions */
-
-RB uniffi_rb_client_fn_func_core_version(St *st) { return rstr("stand-in 0.1 (a plain C replacement of rb_client, for Linux)"); }
 
 RB uniffi_rb_client_fn_func_generate_identity_key(St *st) {
     uint8_t secret[32], pub[32];

@@ -24,7 +24,7 @@ public class HostTests
     {
         using var pc = await Pc.Online();
         var session = await Sessions.Connected(pc);
-        Assert.Equal(1, pc.Frontend.Started);
+        await Temp.Until(() => pc.Frontend.Started == 1, "sharing to start on the host");
         Assert.Equal(HostStatus.Sharing, pc.Engine.State);
         Assert.Equal(pc.Engine.SecurityCode, session.SecurityCode);
         Assert.Equal(1, pc.Frontend.Closed);                        // the request's window goes
@@ -37,6 +37,28 @@ public class HostTests
         session.Close();
         await Temp.Until(() => pc.Engine.State == HostStatus.Online && pc.Frontend.Stopped == 1, "sharing to stop");
         Assert.Equal(Status.Closed, session.State);
+    }
+
+    [Fact]
+    public async Task SoundIsSentOnlyWhileTheHostAllowsIt()
+    {
+        using var pc = await Pc.Online();
+        pc.Frontend.Audio = true;
+        var session = await Sessions.Connected(pc);
+        var reasons = new List<string?>();
+        session.AudioChanged += reason => { lock (reasons) reasons.Add(reason); };
+
+        session.SetAudio(true);
+        await Temp.Until(() => session.AudioOn && pc.Engine.AudioSending, "the sound to be on at both ends");
+        session.SetAudio(false);
+        await Temp.Until(() => !session.AudioOn && !pc.Engine.AudioSending, "the sound to be off at both ends");
+
+        pc.Frontend.Audio = false;
+        session.SetAudio(true);
+        await Temp.Until(() => reasons.Count == 3, "the host's refusal");
+        Assert.Equal("El otro equipo no permite enviar su sonido", reasons[2]);
+        Assert.False(session.AudioOn);
+        session.Close();
     }
 
     [Fact]
