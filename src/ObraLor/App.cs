@@ -80,16 +80,15 @@ internal sealed class App : Application, IXamlMetadataProvider
         _showAgain = ThreadPool.RegisterWaitForSingleObject(_instance!,
             (_, _) => Ui.TryEnqueue(() => Main?.ShowAndFocus()), null, Timeout.Infinite, false);
 
-        if (_smokeTest)
+        if (_smokeTest) Ui.TryEnqueue(SmokeTest.Run);   // it only looks: no autostart, no updates, no model
+        else
         {
-            Ui.TryEnqueue(SmokeTest.Run);   // it only looks: no autostart, no updates, no model
-            return;
+            // The exe's path may have changed with an update.
+            if (model.Settings.StartWithWindows) Autostart.Apply(true);
+            if (!Demo.Enabled) _ = CheckForUpdates();
         }
-        // The exe's path may have changed with an update.
-        if (model.Settings.StartWithWindows) Autostart.Apply(true);
-        if (!Demo.Enabled) _ = CheckForUpdates();
 
-        await model.Start(Ui);
+        if (!_smokeTest) await model.Start(Ui);
     }
 
     /// <summary>Once at start, then every few hours.</summary>
