@@ -24,7 +24,8 @@ public static class Storage
             if (!File.Exists(p)) return null;
             return ProtectedData.Unprotect(File.ReadAllBytes(p), Encoding.UTF8.GetBytes("ObraLor"), DataProtectionScope.CurrentUser);
         }
-        catch { return null; }
+        // Only a missing file is no secret: one that can't be read or decrypted now throws, so it isn't replaced.
+        catch (FileNotFoundException) { return null; }
     }
 
     public static void WriteSecret(string name, byte[] data)
@@ -48,7 +49,7 @@ public static class Storage
             if (bytes is null) return default;
             return JsonSerializer.Deserialize<T>(bytes);
         }
-        catch { return default; }
+        catch (Exception e) when (!secret || e is JsonException) { return default; }
     }
 
     public static void WriteJson<T>(string name, T value, bool secret = false)
@@ -64,8 +65,12 @@ public static class Storage
 
     public static string? AccountToken(string server)
     {
-        var b = ReadSecret("account-" + Key(server) + ".bin");
-        return b is null ? null : Encoding.UTF8.GetString(b);
+        try
+        {
+            var b = ReadSecret("account-" + Key(server) + ".bin");
+            return b is null ? null : Encoding.UTF8.GetString(b);
+        }
+        catch { return null; }     // unreadable now: signed out for this run, the stored token stays
     }
     public static void SaveAccountToken(string server, string? token)
     {
