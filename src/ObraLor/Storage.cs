@@ -13,7 +13,7 @@ public static class Storage
 
     static string PathFor(string name) => Path.Combine(Folder, name);
 
-    static string Key(string server)
+    internal static string Key(string server)
         => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(server)))[..12].ToLowerInvariant();
 
     public static byte[]? ReadSecret(string name)

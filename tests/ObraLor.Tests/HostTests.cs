@@ -21,19 +21,17 @@ public class HostTests
         // The stored ID and key, held by another program for a moment, are an error and not
         // "none yet": a new ID or key would replace them for good.
         var device = Guid.NewGuid().ToString();
-        string Held(string kind)
+        var (identity, key) = (Path.Combine(Storage.Folder, "identity-" + Storage.Key(device) + ".bin"),
+                               Path.Combine(Storage.Folder, "e2e-" + Storage.Key(device) + ".bin"));
+        Directory.CreateDirectory(Storage.Folder);
+        File.WriteAllBytes(identity, [1, 2, 3]);
+        File.WriteAllBytes(key, [1, 2, 3]);
+        using (new FileStream(identity, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Assert.Throws<IOException>(() => Storage.Identity(device));
+        using (new FileStream(key, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Assert.Throws<IOException>(() => Storage.EncryptionKey(device));
+        foreach (var file in new[] { identity, key })
         {
-            var file = Path.Combine(Storage.Folder, kind + "-" + Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(
-                System.Text.Encoding.UTF8.GetBytes(device)))[..12].ToLowerInvariant() + ".bin");
-            Directory.CreateDirectory(Storage.Folder);
-            File.WriteAllBytes(file, [1, 2, 3]);
-            return file;
-        }
-        foreach (var (file, read) in new (string, Action)[]
-                 { (Held("identity"), () => Storage.Identity(device)), (Held("e2e"), () => Storage.EncryptionKey(device)) })
-        {
-            using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
-                Assert.Throws<IOException>(read);
             Assert.Equal([1, 2, 3], File.ReadAllBytes(file));
             File.Delete(file);
         }
