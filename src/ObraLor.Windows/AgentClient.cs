@@ -105,7 +105,7 @@ sealed class AgentClient : HostControl
         {
             try
             {
-                using var pipe = new NamedPipeClientStream(".", "ObraLor.Agent", PipeDirection.InOut,
+                using var pipe = new NamedPipeClientStream(".", AgentMessage.PipeName, PipeDirection.InOut,
                     PipeOptions.Asynchronous, System.Security.Principal.TokenImpersonationLevel.Identification);
                 pipe.Connect(3000);   // tolerable on the tray's own worker thread
                 var reader = new StreamReader(pipe, utf8);

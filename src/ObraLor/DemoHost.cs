@@ -13,7 +13,7 @@ internal sealed class DemoHost : HostControl
 
     public override HostStatus State => HostStatus.Online;
     public override string? StatusMessage => null;
-    public override string RemoteId => "731406952";
+    public override string RemoteId => Demo.RemoteId;
     public override string? ViewerLabel => null;
     public override bool Direct => true;
     public override string? SecurityCode => null;

@@ -49,7 +49,7 @@ internal sealed class MainWindow : Window
         _status = Ui.Caption(L.T("Conectando…"));
 
         _audio = Ui.Row(8,
-            Ui.Icon("\uE767", 12),
+            Ui.Icon(Glyph.Volume, 12),
             Ui.Caption(L.T("Se está enviando el sonido de este equipo")));
 
         _target = new TextBox { PlaceholderText = L.T("ID del otro equipo"), FontSize = 18, MaxLength = 11, MinWidth = 220 };
@@ -117,7 +117,7 @@ internal sealed class MainWindow : Window
     {
         _account.Click += (_, _) => AccountDialog.Show(Content.XamlRoot);
 
-        var settings = Ui.IconButton("\uE713", "Ajustes", (_, _) => SettingsDialog.Show(Content.XamlRoot));
+        var settings = Ui.IconButton(Glyph.Settings, "Ajustes", (_, _) => SettingsDialog.Show(Content.XamlRoot));
 
         var brand = new Grid { ColumnSpacing = 8 };
         brand.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
@@ -141,7 +141,7 @@ internal sealed class MainWindow : Window
         brand.Children.Add(settings);
 
         // El ID, grande. Un clic en el botón lo copia.
-        var copy = Ui.IconButton("\uE8C8", "Copiar ID", (_, _) => CopyId());
+        var copy = Ui.IconButton(Glyph.Copy, "Copiar ID", (_, _) => CopyId());
         copy.VerticalAlignment = VerticalAlignment.Center;
 
         var mine = Ui.Card(Ui.Stack(6,
@@ -261,7 +261,7 @@ internal sealed class MainWindow : Window
         _audio.Visibility = host.State == HostStatus.Sharing && host.AudioSending ? Visibility.Visible : Visibility.Collapsed;
 
         _account.Content = Ui.Row(6,
-            Ui.Icon("\uE77B", 14),
+            Ui.Icon(Glyph.Contact, 14),
             Ui.Text(Model.User?.Name is { Length: > 0 } ? Model.User.Name : Model.User?.Email ?? "Iniciar sesión", 14));
 
         _list.Children.Clear();
@@ -302,7 +302,7 @@ internal sealed class MainWindow : Window
         row.ColumnDefinitions.Add(new ColumnDefinition());
         row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-        var icon = Ui.Icon(platform == "macos" ? "\uE7F8" : "\uE7F8", 20);
+        var icon = Ui.Icon(platform == "macos" ? Glyph.Laptop : Glyph.Pc, 20);
         icon.VerticalAlignment = VerticalAlignment.Center;
         row.Children.Add(icon);
 
@@ -354,20 +354,20 @@ internal sealed class MainWindow : Window
         if (device is not null)
         {
             var menu = new MenuFlyout();
-            var go = new MenuFlyoutItem { Text = L.T("Conectar"), Icon = new FontIcon { Glyph = "\uE7F8" } };
+            var go = new MenuFlyoutItem { Text = L.T("Conectar"), Icon = new FontIcon { Glyph = Glyph.Pc } };
             go.Click += (_, _) => Model.Connect(remoteId, name);
             menu.Items.Add(go);
 
             if (CanOfferWake(device))
             {
-                var wake = new MenuFlyoutItem { Text = L.T("Encender"), Icon = new FontIcon { Glyph = "\uE7E8" }, IsEnabled = !Model.IsWaking(device) };
+                var wake = new MenuFlyoutItem { Text = L.T("Encender"), Icon = new FontIcon { Glyph = Glyph.Power }, IsEnabled = !Model.IsWaking(device) };
                 wake.Click += (_, _) => Model.Wake(device);
                 menu.Items.Add(wake);
             }
 
-            var rename = new MenuFlyoutItem { Text = L.T("Cambiar nombre…"), Icon = new FontIcon { Glyph = "\uE8AC" } };
+            var rename = new MenuFlyoutItem { Text = L.T("Cambiar nombre…"), Icon = new FontIcon { Glyph = Glyph.Rename } };
             rename.Click += (_, _) => _ = RenameDevice(device);
-            var copy = new MenuFlyoutItem { Text = L.T("Copiar ID"), Icon = new FontIcon { Glyph = "\uE8C8" } };
+            var copy = new MenuFlyoutItem { Text = L.T("Copiar ID"), Icon = new FontIcon { Glyph = Glyph.Copy } };
             copy.Click += (_, _) =>
             {
                 var package = new DataPackage();
@@ -382,7 +382,7 @@ internal sealed class MainWindow : Window
         if (forget)
         {
             var menu = new MenuFlyout();
-            var item = new MenuFlyoutItem { Text = L.T("Quitar de recientes"), Icon = new FontIcon { Glyph = "\uE74D" } };
+            var item = new MenuFlyoutItem { Text = L.T("Quitar de recientes"), Icon = new FontIcon { Glyph = Glyph.Delete } };
             item.Click += (_, _) => Model.ForgetRecent(remoteId);
             menu.Items.Add(item);
             button.ContextFlyout = menu;
@@ -413,7 +413,7 @@ internal sealed class MainWindow : Window
             {
                 Content = waking
                     ? Ui.Row(8, new ProgressRing { IsActive = true, Width = 16, Height = 16 }, Ui.Text("Encendiendo…", 14))
-                    : Ui.Row(8, Ui.Icon("\uE7E8", 14), Ui.Text("Encender", 14)),
+                    : Ui.Row(8, Ui.Icon(Glyph.Power, 14), Ui.Text("Encender", 14)),
                 IsEnabled = !waking,
                 VerticalAlignment = VerticalAlignment.Center,
                 Margin = new Thickness(0, 0, 6, 0),

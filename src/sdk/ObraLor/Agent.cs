@@ -173,7 +173,7 @@ internal sealed class AgentHost : IHostFrontend
                 var security = new PipeSecurity();
                 security.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.LocalSystemSid, null), PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
                 security.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.InteractiveSid, null), PipeAccessRights.ReadWrite, System.Security.AccessControl.AccessControlType.Allow));
-                var pipe = NamedPipeServerStreamAcl.Create(AgentMessage.PipeName, PipeDirection.InOut, -1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, security);
+                var pipe = NamedPipeServerStreamAcl.Create(AgentMessage.PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, security);
                 pipe.WaitForConnection();
                 new Thread(() => Serve(pipe)) { IsBackground = true, Name = "rb-agent-client" }.Start();
             }

@@ -68,7 +68,7 @@ internal sealed class RemoteFilesDialog
         _path = path;
         _root = string.IsNullOrEmpty(session.BrowseRootName) ? L.T("Carpeta compartida") : session.BrowseRootName;
 
-        _up = Ui.IconButton("\uE74A", "Arriba", (_, _) => GoUp());
+        _up = Ui.IconButton(Glyph.Up, "Arriba", (_, _) => GoUp());
         AutomationProperties.SetName(_up, L.T("Arriba"));
         _crumbs.ItemClicked += (_, e) => Open(string.Join('/', Segments(_path).Take(e.Index)));
 
@@ -252,7 +252,7 @@ internal sealed class RemoteFilesDialog
 
     Grid Row(RemoteEntry e)
     {
-        var icon = Ui.Icon(e.dir ? "\uE8B7" : "\uE8A5", 16);
+        var icon = Ui.Icon(e.dir ? Glyph.Folder : Glyph.Document, 16);
         if (e.dir) icon.Foreground = Brand.Brush(Brand.Accent);
         var name = new TextBlock { Text = e.name, TextTrimming = TextTrimming.CharacterEllipsis };
         // The full name is always one hover away.
