@@ -237,7 +237,7 @@ internal sealed class ViewerSession
 			if (t.IsCanceled) return; // cancelled while sleeping; don't retry
 			Model.Ui(() =>
 			{
-				if (cts.IsCancelled() || State != Status.Reconnecting) return;
+				if (cts.IsCancellationRequested || State != Status.Reconnecting) return;
 				ReconnectAttempt++;
 				StatusText = "";
 				Changed?.Invoke();
@@ -317,11 +317,11 @@ internal sealed class ViewerSession
 		_heartbeat = cts;
 		_ = Task.Run(async () =>
 		{
-			while (!cts.IsCancelled())
+			while (!cts.IsCancellationRequested)
 			{
 				await Task.Delay(TimeSpan.FromSeconds(Math.Max(10, seconds)), cts.Token)
 					.ContinueWith(_ => { });
-				if (cts.IsCancelled()) break;
+				if (cts.IsCancellationRequested) break;
 				string? session = _trackedSession;
 				if (session == null) break;
 				Api? api = _api;
