@@ -98,8 +98,8 @@ internal sealed class AppModel
             await this.EnsureIdentity();
             this.Host.Start();
             this.StartupError = null;
-        } catch (Exception signal) {
-            this.StartupError = signal.Message;
+        } catch (Exception cause) {
+            this.StartupError = cause.Message;
             this.Notify();
 
             await Task.Delay(TimeSpan.FromSeconds(15.0));

@@ -217,7 +217,7 @@ sealed class AgentClient : HostControl
                         DeviceId = identity.DeviceId,
                         Secret = identity.Secret,
                         RemoteId = identity.RemoteId,
-                        Key = Convert.ToBase64String(Storage.EncryptionKey(identity.DeviceId).Item1),
+                        Key = Convert.ToBase64String(Storage.EncryptionKey(identity.DeviceId).Secret),
                     });
                 }
                 break;

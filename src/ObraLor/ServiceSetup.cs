@@ -399,7 +399,7 @@ static class ServiceSetup
             var user = Storage.Identity(app.Server);
             if (user is null) return;
             MachineStorage.SaveIdentity(user, false);
-            MachineStorage.EncryptionKey(Storage.EncryptionKey(user.DeviceId).Item1);
+            MachineStorage.EncryptionKey(Storage.EncryptionKey(user.DeviceId).Secret);
             Log.Write("service uses this PC's ID " + user.RemoteId);
         }
         catch (Exception e) { Log.Write("identity: " + e.Message); }

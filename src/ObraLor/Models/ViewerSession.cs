@@ -127,14 +127,14 @@ internal sealed class ViewerSession
 			link.Viewer = viewer;
 			viewer.SetSupportedCodecs([VideoCodec.H264]);
 
-			var host = viewer.NewSessionKey();
+			var viewerKey = viewer.NewSessionKey();
 			DeviceIdentity? anonymous = null;
 			SessionGrant grant;
 			if (useAccount)
-				grant = await api.StartSession(RemoteId, host);
+				grant = await api.StartSession(RemoteId, viewerKey);
 			else if (identity != null)
 			{
-				grant = await api.AnonymousSession(identity, RemoteId, host);
+				grant = await api.AnonymousSession(identity, RemoteId, viewerKey);
 				anonymous = identity;
 			}
 			else

@@ -187,14 +187,14 @@ internal sealed class AgentHost : IHostFrontend
         {
             try
             {
-                if (!GetNamedPipeClientSessionId(pipe.SafePipeHandle, out var sid)) return;
+                if (!GetNamedPipeClientSessionId(pipe.SafePipeHandle, out var sessionId)) return;
                 string? sidString = null;
                 try { pipe.RunAsClient(() => sidString = System.Security.Principal.WindowsIdentity.GetCurrent(System.Security.Principal.TokenAccessLevels.Query).User?.Value); }
                 catch (Exception e) { Log.Write("pipe client identity: " + Api.Describe(e)); }
                 var utf8 = new System.Text.UTF8Encoding(false);
                 var reader = new StreamReader(pipe, utf8);
                 var writer = new StreamWriter(pipe, utf8) { AutoFlush = true };
-                var client = new Client(writer, sid, isConsole: sid == _session, isOwner: sidString is not null && sidString == _settings.OwnerSid);
+                var client = new Client(writer, sessionId, isConsole: sessionId == _session, isOwner: sidString is not null && sidString == _settings.OwnerSid);
                 Post(() => Connected(client));
                 while (reader.ReadLine() is { } line)
                 {
