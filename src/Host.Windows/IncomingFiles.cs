@@ -84,7 +84,7 @@ internal static class IncomingFiles
 
     private static string? ProfileDirectory(nint token)
     {
-        uint size = (uint)MAX_PATH;
+        uint size = MAX_PATH;
         for (int attempt = 0; attempt < 2; attempt++)
         {
             var buffer = new char[size];

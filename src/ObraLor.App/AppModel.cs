@@ -350,7 +350,7 @@ internal sealed class AppModel
                 CoreException.Network network         => network.message,
                 _                                     => cause.Message,
             };
-            note = new WakeNote(L.F("No se ha podido enviar la orden de encendido: {0}", new object[] { L.T(message) }), true);
+            note = new WakeNote(L.F("No se ha podido enviar la orden de encendido: {0}", L.T(message)), true);
         }
         catch (Exception cause)
         {

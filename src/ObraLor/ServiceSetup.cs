@@ -81,7 +81,7 @@ static class ServiceSetup
                 6 => L.T("No hay espacio suficiente en el disco del sistema: hacen falta unos 250 MB libres."),
                 7 => L.T("Windows aún está quitando el servicio anterior. Espera unos segundos y vuelve a activarlo."),
                 var code => L.F("No se pudo completar (código {0}). Detalles en {1}",
-                    new object[] { code, Path.Combine(MachineStorage.Logs, "install.log") })
+                    code, Path.Combine(MachineStorage.Logs, "install.log"))
             };
         }
         catch (Win32Exception e) when (e.NativeErrorCode == 1223)

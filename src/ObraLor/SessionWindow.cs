@@ -245,7 +245,7 @@ internal sealed class SessionWindow : Window
         var fit = Settings.ViewMode == "fit" || !known;
         _scroll.HorizontalScrollBarVisibility = _scroll.VerticalScrollBarVisibility =
             fit ? ScrollBarVisibility.Disabled : ScrollBarVisibility.Auto;
-        var (w, h) = known ? ((double)_session.VideoSize.W, (double)_session.VideoSize.H) : (_scroll.ActualWidth, _scroll.ActualHeight);
+        var (w, h) = known ? _session.VideoSize : (_scroll.ActualWidth, _scroll.ActualHeight);
         var k = fit ? Math.Min(_scroll.ActualWidth / w, _scroll.ActualHeight / h) : 1 / (Content.XamlRoot?.RasterizationScale ?? 1);
         if (double.IsNaN(k)) return;
         _panel.Width = w * k;

@@ -149,7 +149,7 @@ public sealed class Api
                 {
                     mac = c.mac,
                     address = c.ipv4,
-                    prefix = (int)c.prefix,
+                    prefix = c.prefix,
                     wired = c.wired,
                 }).ToArray(),
                 router = info.gatewayMac,
