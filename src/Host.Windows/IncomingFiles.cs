@@ -131,9 +131,9 @@ internal static class IncomingFiles
     {
         try
         {
-            string? newest = names.Length == 1 ? Path.Combine(folder, names[0]) : null;
-            string args = newest != null && File.Exists(newest)
-                ? $"/select,\"{newest}\""     // a single existing file: open its folder with it selected
+            string? single = names.Length == 1 ? Path.Combine(folder, names[0]) : null;
+            string args = single != null && File.Exists(single)
+                ? $"/select,\"{single}\""     // a single existing file: open its folder with it selected
                 : $"\"{folder}\"";           // otherwise just the folder
             Process.Start(new ProcessStartInfo("explorer.exe", args) { UseShellExecute = false });
         }
