@@ -1,5 +1,5 @@
 // Written by hand in the style of uniffi-bindgen-cs (contract 29): the runtime half of the
-// rb_client bindings that the other rb_client.cs / obralor.cs pieces build on.
+// rb_client bindings that the other files of this folder build on.
 
 #pragma warning disable 8625
 namespace uniffi.rb_client {
