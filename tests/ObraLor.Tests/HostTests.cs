@@ -144,7 +144,7 @@ public class HostTests
         var file = Path.Combine(Temp.Folder("send"), "informe.txt");
         File.WriteAllText(file, "hola");
         ViewerSession.FilesResult? result = null;
-        session.FilesChanged += r => result ??= r;
+        session.FilesChanged += r => { if (r is not null) result = r; };   // null is progress, raised also on this thread
 
         Assert.Null(session.SendFiles([file]));                     // Inbox is null: not allowed
         await Temp.Until(() => result is not null, "the refusal");
@@ -190,7 +190,7 @@ public class HostTests
         Assert.True(outside.Error is not null || outside.Entries.All(e => e.name != "secret.txt"));
 
         ViewerSession.DownloadResult? done = null;
-        session.DownloadChanged += r => done ??= r;
+        session.DownloadChanged += r => { if (r is not null) done = r; };
         Assert.Null(session.Download(["docs/plan.txt"]));
         await Temp.Until(() => done is not null, "the download");
         Assert.Null(done!.Value.Error);
