@@ -134,7 +134,7 @@ static class ServiceSetup
                         File.Copy(f, to, true);
                     }
                 }
-                catch { try { Directory.Delete(target, true); } catch { } throw; }
+                catch { try { Directory.Delete(target, true); } catch { } if (IsInstalled()) Sc("start", "ObraLor"); throw; }
             }
 
             var settings = MachineStorage.Settings();
