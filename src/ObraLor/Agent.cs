@@ -196,11 +196,14 @@ internal sealed class AgentHost : IHostFrontend
                 var writer = new StreamWriter(pipe, utf8) { AutoFlush = true };
                 var client = new Client(writer, sessionId, isConsole: sessionId == _session, isOwner: sidString is not null && sidString == _settings.OwnerSid);
                 Post(() => Connected(client));
-                while (reader.ReadLine() is { } line)
+                try
                 {
-                    if (AgentMessage.Parse(line) is { } message) Post(() => Handle(message, client));
+                    while (reader.ReadLine() is { } line)
+                    {
+                        if (AgentMessage.Parse(line) is { } message) Post(() => Handle(message, client));
+                    }
                 }
-                Post(() => _clients.Remove(client));
+                finally { Post(() => _clients.Remove(client)); }
             }
             catch (Exception e) { Log.Write("pipe client: " + e.Message); }
         }
