@@ -51,6 +51,7 @@ internal static class AccountDialog
         bool codeSent = false;
         dialog.PrimaryButtonClick += async (d, args) =>
         {
+            if (Model.SignedIn) return; // tras el aviso de abajo, el botón es "Cerrar"
             var deferral = args.GetDeferral();
             args.Cancel = true; // el diálogo sigue abierto mientras trabajamos
             error.Text = "";
@@ -84,7 +85,6 @@ internal static class AccountDialog
                     error.Text = L.F("Has entrado, pero este equipo no se ha añadido: {0}", ex.Message);
                     dialog.PrimaryButtonText = L.T("Cerrar");
                     codeSent = false;
-                    args.Cancel = false;
                 }
             }
             catch (ApiException ex) { error.Text = ex.Message; }
