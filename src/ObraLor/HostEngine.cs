@@ -65,6 +65,7 @@ internal sealed class HostEngine
         set
         {
             _allowControl = value;
+            if (!value) { foreach (var hid in _held) _injector?.Inject(new InputEvent.Key(hid, false)); _held.Clear(); }
             _host?.SetControlAllowed(value);
             _frontend.Changed();
         }
