@@ -364,7 +364,7 @@ internal sealed class HostEngine
         else if (_sound is null && _host is { } host)
         {
             try { _sound = new SoundCapture(host); }
-            catch (Exception e) { Log.Write("sound: " + Api.Describe(e)); }
+            catch (Exception e) { Log.Write("sound: " + Api.Describe(e)); AudioSending = false; }
         }
         _frontend.Changed();
     }

@@ -155,6 +155,14 @@ sealed class Pc : IDisposable
         return r.Session;
     }
 
+    /// <summary>Once the engine's queue has run what was posted before.</summary>
+    public Task Settled()
+    {
+        var done = new TaskCompletionSource();
+        _queue.Add(done.SetResult);
+        return done.Task;
+    }
+
     public void Dispose() => Engine.Shutdown();
 }
 

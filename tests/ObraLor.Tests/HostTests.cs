@@ -67,7 +67,9 @@ public class HostTests
         session.AudioChanged += reason => { lock (reasons) reasons.Add(reason); };
 
         session.SetAudio(true);
-        await Temp.Until(() => session.AudioOn && pc.Engine.AudioSending, "the sound to be on at both ends");
+        await Temp.Until(() => session.AudioOn, "the sound to be on at the viewer");
+        await pc.Settled();
+        Assert.False(pc.Engine.AudioSending);                       // no WASAPI here: the capture can't start
         session.SetAudio(false);
         await Temp.Until(() => !session.AudioOn && !pc.Engine.AudioSending, "the sound to be off at both ends");
 
