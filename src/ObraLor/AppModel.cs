@@ -279,8 +279,7 @@ internal sealed class AppModel
                 try
                 {
                     await this.ClaimThisPc();
-                    this.MyDevices = await this.Api.Devices();
-                    this.Notify();
+                    await this.RefreshDevices();
                 }
                 catch { }
                 return;
