@@ -177,7 +177,7 @@ sealed class AgentClient : HostControl
                 if (m.SessionId != null)
                 {
                     _label = m.Label;
-                    ShowIncoming(m.SessionId, m.Label ?? "Alguien");
+                    ShowIncoming(m.SessionId, m.Label ?? L.T("Alguien"));
                 }
                 break;
 

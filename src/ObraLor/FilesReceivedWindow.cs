@@ -41,11 +41,11 @@ internal sealed class FilesReceivedWindow : Window
     }
 
     public static void Show(string folder, string[] names, string from) => Open(
-        names.Length == 1 ? L.F("{0} te ha enviado un archivo", L.T(from)) : L.F("{0} te ha enviado {1} archivos", L.T(from), names.Length),
+        names.Length == 1 ? L.F("{0} te ha enviado un archivo", from) : L.F("{0} te ha enviado {1} archivos", from, names.Length),
         names, Ui.AccentButton("Abrir carpeta", (_, _) => IncomingFiles.Show(folder, names)));
 
     public static void ShowDownloaded(string[] names, string by) => Open(
-        names.Length == 1 ? L.F("{0} ha descargado un archivo de este equipo", L.T(by)) : L.F("{0} ha descargado {1} archivos de este equipo", L.T(by), names.Length),
+        names.Length == 1 ? L.F("{0} ha descargado un archivo de este equipo", by) : L.F("{0} ha descargado {1} archivos de este equipo", by, names.Length),
         names, null);
 
     private static void Open(string title, string[] names, Button? action)

@@ -175,7 +175,7 @@ internal sealed class HostEngine
         _frontend.IncomingClosed();
     }
 
-    private string Label => ViewerLabel ?? "Alguien";
+    private string Label => ViewerLabel ?? L.T("Alguien");
 
     // ── the core's callbacks, on the post thread ─────────────────────────
 

@@ -14,7 +14,7 @@ internal sealed class IncomingWindow : Window
 
     public IncomingWindow(string sessionId, string label)
     {
-        var question = Ui.Text(L.F("{0} quiere conectarse a este equipo", L.T(label)), 16, bold: true);
+        var question = Ui.Text(L.F("{0} quiere conectarse a este equipo", label), 16, bold: true);
         question.TextWrapping = TextWrapping.Wrap;
 
         var buttons = Ui.Row(8,

@@ -74,7 +74,7 @@ internal static class SharingBar
 
     private static void Refresh()
     {
-        _who.Text = L.F("{0} está conectado a este equipo", L.T(Model.Host.ViewerLabel ?? "Alguien"));
+        _who.Text = L.F("{0} está conectado a este equipo", Model.Host.ViewerLabel ?? L.T("Alguien"));
         _control.IsOn = Model.Host.AllowControl;
     }
 }
